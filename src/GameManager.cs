@@ -98,13 +98,13 @@ public class GameManager : MonoBehaviour
         }
     }
 
-    public IEnumerator PauseBetweenMiniGames() //1 = dodge 2 = snooze
+    public IEnumerator PauseBetweenMiniGames() //1 = dodge 2 = snooze 3 = knob
     { 
         yield return new WaitForSeconds(5f);
         // Score rises once per pause, that is once for each round reached.
         score++;
-        // The int max is exclusive, so this call yields only 1 or 2.
-        miniGame = Random.Range(1, 3);
+        // The int max is exclusive, so this call yields 1, 2 or 3.
+        miniGame = Random.Range(1, 4);
         miniGamePlayed = miniGame;
     }
 
