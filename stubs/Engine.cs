@@ -20,7 +20,7 @@ namespace UnityEngine
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
-        internal static readonly List<Object> doomed = new List<Object>();
+        internal static readonly List<GameObject> doomed = new List<GameObject>();
         static HashSet<(Collider2D, Collider2D)> contacts = new HashSet<(Collider2D, Collider2D)>();
         internal static string pendingScene, activeScene;
         internal static bool building;
@@ -75,7 +75,7 @@ namespace UnityEngine
         static void EndFrame()
         {
             if (pendingScene != null) Load();
-            foreach (var o in doomed) Kill(o as GameObject ?? ((Component)o).gameObject);
+            foreach (var o in doomed) Kill(o);
             doomed.Clear();
             Input.EndFrame();
         }

@@ -13,8 +13,8 @@ namespace UnityEngine
         public string name { get; set; }
         internal bool destroyed;
 
-        /// <summary>Takes effect at the end of the frame.</summary>
-        public static void Destroy(Object obj) => Engine.doomed.Add(obj);
+        /// <summary>Takes effect at the end of the frame; the scripts destroy whole objects only.</summary>
+        public static void Destroy(Object obj) => Engine.doomed.Add((GameObject)obj);
 
         public static void DontDestroyOnLoad(Object target) => ((target as GameObject) ?? ((Component)target).gameObject).Root.kept = true;
 
