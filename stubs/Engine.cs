@@ -124,18 +124,17 @@ namespace UnityEngine
                     if (ReferenceEquals(t, o.transform)) c.done = true;
         }
 
-        internal static bool Has(MonoBehaviour s, string name)
+        /// <summary>The script's own method of that name, private or not, or null.</summary>
+        static MethodInfo Method(MonoBehaviour s, string name)
         {
             var key = (s.GetType(), name);
             if (!methods.TryGetValue(key, out var m))
                 methods[key] = m = key.Item1.GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            return m != null;
+            return m;
         }
 
-        internal static void Call(MonoBehaviour s, string name, params object[] args)
-        {
-            if (Has(s, name)) methods[(s.GetType(), name)].Invoke(s, BindingFlags.DoNotWrapExceptions, null, args, null);
-        }
+        internal static void Call(MonoBehaviour s, string name, params object[] args) =>
+            Method(s, name)?.Invoke(s, BindingFlags.DoNotWrapExceptions, null, args, null);
 
         /// <summary>
         /// Every pair of overlapping active colliders: Enter on the first frame, Stay after, Exit
@@ -161,7 +160,7 @@ namespace UnityEngine
         {
             foreach (var (self, other) in new[] { pair, (pair.b, pair.a) })
             {
-                var receivers = self.gameObject.components.OfType<MonoBehaviour>().Where(s => s.Live && Has(s, message)).ToList();
+                var receivers = self.gameObject.components.OfType<MonoBehaviour>().Where(s => s.Live && Method(s, message) != null).ToList();
                 if (receivers.Count > 0 && message != "OnTriggerStay2D")
                     Print($"{self.gameObject.name} {(message == "OnTriggerEnter2D" ? "touches" : "leaves")} {other.gameObject.name}");
                 foreach (var s in receivers)
