@@ -7,9 +7,11 @@ public class HandCollision : MonoBehaviour
     private Animator barAnimator;
     /// <summary>
     /// Stays false until the hand first leaves an Obstacle, so Space pressed before then costs
-    /// nothing; a hit resets it.
+    /// nothing; a hit or a miss resets it.
     /// </summary>
     private bool canPunish = false;
+    /// <summary>The Obstacle the hand last entered, for the press check in Update.</summary>
+    private Collider2D button;
 
     // Start is called before the first frame update
     void Start()
@@ -21,6 +23,13 @@ public class HandCollision : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
+        // Trigger callbacks come only on physics steps, which a frame lacks when the frame rate is
+        // above the physics rate, so a press over the button on such a frame is checked here.
+        if (button != null && GetComponent<Collider2D>().IsTouching(button) && SnoozeMiniGame.instance.canPlay)
+        {
+            OnTriggerStay2D(button);
+        }
+
         // A miss is Space while canPunish is true. This branch does not lower health itself; only
         // the last-life branch below does.
         if (Input.GetKeyDown(KeyCode.Space) && canPunish && HealthSystem.instance.health > 1)
@@ -28,6 +37,7 @@ public class HandCollision : MonoBehaviour
            
             FindObjectOfType<AudioManager>().Play("Damage");
             FindObjectOfType<AudioManager>().Play("Slap");
+            canPunish = false;
             SnoozeMiniGame.instance.EndBadSnoozeStage();
         }
 
@@ -71,6 +81,10 @@ public class HandCollision : MonoBehaviour
 
     private void OnTriggerEnter2D(Collider2D collision)
     {
+        if (collision.gameObject.CompareTag("Obstacle"))
+        {
+            button = collision;
+        }
         if (collision.gameObject.CompareTag("Obstacle") && Input.GetKeyDown(KeyCode.Space))
         {
 

@@ -56,6 +56,9 @@ namespace UnityEngine
             Vector3 a = transform.position, b = other.transform.position;
             return Math.Abs(a.x - b.x) < (size.x + other.size.x) / 2 && Math.Abs(a.y - b.y) < (size.y + other.size.y) / 2;
         }
+
+        /// <summary>Whether the two were in contact at the last physics step.</summary>
+        public bool IsTouching(Collider2D other) => Engine.contacts.Contains((this, other)) || Engine.contacts.Contains((other, this));
     }
 
     public class Rigidbody2D : Component { }

@@ -21,7 +21,7 @@ namespace UnityEngine
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
         internal static readonly List<GameObject> doomed = new List<GameObject>();
-        static HashSet<(Collider2D, Collider2D)> contacts = new HashSet<(Collider2D, Collider2D)>();
+        internal static HashSet<(Collider2D, Collider2D)> contacts = new HashSet<(Collider2D, Collider2D)>();
         internal static string pendingScene, activeScene;
         internal static bool building;
         internal static int frame;
@@ -64,7 +64,8 @@ namespace UnityEngine
                     s.started = true;
                     s.Call("Start");
                 }
-            Triggers();
+            // Physics steps at Unity's default 50 a second against 60 frames: every sixth frame has none.
+            if (frame % 6 != 0) Triggers();
             foreach (var s in Scripts())
                 if (s.Live && s.started) s.Call("Update");
             foreach (var c in coroutines.ToList()) c.Step();

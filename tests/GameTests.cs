@@ -123,6 +123,8 @@ public class GameTests
         {
             Vector3 rest = arm.position;
             arm.position = PlayerController.instance.transform.position;
+            // Two frames, as one in six has no physics step.
+            Engine.Frame();
             Engine.Frame();
             arm.position = rest;
             Engine.Frame();
@@ -189,6 +191,20 @@ public class GameTests
         Assert.False(Sound("Alarm").isPlaying);
         Assert.False(GameManager.instance.snoozeMiniGame.activeSelf);
         Assert.Equal(0, GameManager.instance.miniGamePlayed);
+
+        // After a miss, Space before the hand reaches the button costs nothing.
+        NextRound(2);
+        Do("press Space", "wait 0.1");
+        Assert.Equal(2, Health);
+        // On its way back over the button, Space on a frame without a physics step (every sixth) hits.
+        Do("wait 2.5");
+        while (System.Math.Round(Time.time / Time.deltaTime) % 6 != 5)
+        {
+            Engine.Frame();
+        }
+        Do("press Space", "wait 0.1");
+        Assert.Equal(2, Health);
+        Assert.False(Sound("Alarm").isPlaying);
     }
 
     [Fact]
