@@ -8,11 +8,11 @@ public class MoveTowardsPlayer : MonoBehaviour
 {
     public Transform target;  // Reference to the player's transform 
 
-    private Vector3 staringPosition;
+    private Vector3 startingPosition;
 
     private void Start()
     {
-        staringPosition = transform.position;
+        startingPosition = transform.position;
     }
 
     void Update()
@@ -28,7 +28,7 @@ public class MoveTowardsPlayer : MonoBehaviour
         // This check runs every frame, so the object stays pinned at spawn between knob rounds.
         if (!KnobMiniGame.instance.knobCanPlay)
         {
-            transform.position = staringPosition;
+            transform.position = startingPosition;
         }
     }
 }
